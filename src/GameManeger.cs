@@ -66,19 +66,10 @@ public class GameManeger : MonoBehaviour
     // Update is called once per frame
     private void Update()
     {
-        // The tutorial counts as a paused state. The first paused frame with it showing closes it
-        // and resumes play.
+        // The tutorial counts as a paused state too; it stays until PlayerMovement sees a touch.
         if (Statemachine.selectedState == Statemachine.GameState.Paused)
             if (CameraMovement.instance.Player.GetComponent<PlayerMovement>().Alive)
             {
-                if (TutorialPopUp.activeInHierarchy)
-                {
-                    TutorialPopUp.SetActive(false);
-                    GameObject.Find("Main Camera").GetComponent<AudioSource>().Play();
-                    Time.timeScale = 1;
-                    Statemachine.selectedState = Statemachine.GameState.Playing;
-                }
-
                 if (CountDownPopup.activeInHierarchy)
                 {
                     // Unscaled time is used because timeScale is near zero while paused. Each

@@ -214,9 +214,8 @@ public class PlayerMovement : MonoBehaviour {
                                 StartTouch = Tj.position;
                                 break;
                             case TouchPhase.Moved:
-                                // Touchended allows one swipe to act only once, until the touch is
-                                // cancelled. Note that only Canceled resets it here; a normal lift
-                                // does not.
+                                // Touchended allows one swipe to act only once, until the finger is
+                                // lifted (Ended) or the touch is cancelled.
                                 if (Touchended) {
                                     if (Tj.position.y - StartTouch.y > SwipeThreshold) {
                                         // Once airborne, a second upward swipe becomes the double
@@ -238,6 +237,7 @@ public class PlayerMovement : MonoBehaviour {
                                 }
 
                                 break;
+                            case TouchPhase.Ended:
                             case TouchPhase.Canceled:
                                 Touchended = true;
                                 break;

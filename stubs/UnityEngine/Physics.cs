@@ -1,6 +1,7 @@
 // Stand-in for the game engine's 2D physics (UnityEngine). There is no simulation: a Rigidbody2D only holds
 // its values and moves nothing. The host says when two colliders meet and part; the stand-in then sends the
-// trigger or collision messages to both sides, and Stay every frame while they touch.
+// trigger or collision messages to both sides, and Stay every frame while they touch. The one collision
+// response kept: bodies that meet something solid stop (a landing ends a jump's speed) before the messages.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -61,6 +62,9 @@ namespace UnityEngine
             if (!Allowed(a, b)) return false;
             if (!Touching(a, b))
             {
+                if (!a.isTrigger && !b.isTrigger)
+                    foreach (Rigidbody2D body in new[] { a.GetComponent<Rigidbody2D>(), b.GetComponent<Rigidbody2D>() })
+                        if (body != null) body.velocity = Vector2.zero;
                 contacts.Add((a, b));
                 Send(a, b, "Enter");
             }

@@ -1,5 +1,6 @@
 // Stand-in for the game engine's animation (UnityEngine): an Animator records the state that is played, and
-// the host gives it the few clips that switch objects on and off at set times. Nothing is drawn.
+// the host gives it the few clips that switch objects on and off at set times. As the engine writes defaults,
+// what a clip switched goes back to how it was when another state plays. Nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,6 +13,7 @@ namespace UnityEngine
         }
 
         private static readonly Dictionary<int, string> names = new Dictionary<int, string>();
+        private readonly Dictionary<GameObject, bool> defaults = new Dictionary<GameObject, bool>();
         // Host: the clips by state name, and the state played whenever the object is switched on.
         public Dictionary<string, Clip> clips = new Dictionary<string, Clip>();
         public string defaultState;
@@ -34,17 +36,23 @@ namespace UnityEngine
         public void Play(int stateNameHash)
         {
             string s = names.TryGetValue(stateNameHash, out string n) ? n : stateNameHash.ToString();
-            if (s == state) return;
-            state = s;
-            time = 0f;
-            nextEvent = 0;
-            Advance(0f);
+            if (s != state) Enter(s);
         }
 
         internal void Restart()
         {
-            state = null;
-            if (defaultState != null) Play(defaultState);
+            if (defaultState != null) Enter(defaultState);
+        }
+
+        private void Enter(string s)
+        {
+            if (state != null && clips.TryGetValue(state, out Clip left))
+                foreach ((float _, GameObject target, bool _) in left.events)
+                    if (defaults.TryGetValue(target, out bool was)) target.SetActive(was);
+            state = s;
+            time = 0f;
+            nextEvent = 0;
+            Advance(0f);
         }
 
         internal void Advance(float deltaTime)
@@ -54,6 +62,7 @@ namespace UnityEngine
             while (nextEvent < clip.events.Count && clip.events[nextEvent].time <= time)
             {
                 (float _, GameObject target, bool active) = clip.events[nextEvent++];
+                if (!defaults.ContainsKey(target)) defaults[target] = target.activeSelf;
                 target.SetActive(active);
             }
         }

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        public virtual string name { get; set; }
         internal bool destroyed;
 
         internal virtual bool Alive => !destroyed;
@@ -118,6 +118,7 @@ namespace UnityEngine
         public GameObject gameObject;
 
         internal override bool Alive => !destroyed && gameObject != null && !gameObject.destroyed;
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();

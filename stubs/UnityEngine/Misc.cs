@@ -9,10 +9,10 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float deltaTime, unscaledDeltaTime, time;
+        public static float deltaTime, unscaledDeltaTime;
         public static float timeScale = 1f;
-        public static float fixedDeltaTime = 0.02f;
-        public static int frameCount;
+        internal const float fixedDeltaTime = 0.02f;
+        internal static int frameCount;
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -52,7 +52,7 @@ namespace UnityEngine
                 }
         }
 
-        public static int GetInt(string key, int defaultValue = 0) => ints.TryGetValue(key, out int v) ? v : defaultValue;
+        public static int GetInt(string key) => ints.TryGetValue(key, out int v) ? v : 0;
 
         public static void SetInt(string key, int value)
         {

@@ -79,7 +79,7 @@ namespace UnityEngine
             if (a && b) Send(a, b, "Exit");
         }
 
-        public static bool Touching(Collider2D a, Collider2D b) =>
+        private static bool Touching(Collider2D a, Collider2D b) =>
             contacts.Any(c => (c.a == a && c.b == b) || (c.a == b && c.b == a));
 
         internal static void SendStays()

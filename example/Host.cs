@@ -19,7 +19,7 @@ public class Host
 
     // A launch: fresh engine and script statics, prefs from the file, the SDKManeger's first frame (where it
     // asks to be kept across loads), then the run (scene 2).
-    public void Boot(string prefsPath)
+    public void Boot(string prefsPath, int firstScene = Scenes.Run)
     {
         Engine.Reset(prefsPath);
         if (launchValues == null)
@@ -41,7 +41,7 @@ public class Host
         };
         Engine.Build(Scenes.BuildSdk);
         Frames(1);
-        Engine.Load(Scenes.Run);
+        Engine.Load(firstScene);
         Frames(1);
     }
 
@@ -110,21 +110,25 @@ public class Host
         Frames(1);
     }
 
-    // "NAME" is the runner's body and NAME; "A with B" two others.
+    // "NAME" is the runner's body and NAME; "A with B" two others. Of the objects with a name, the first
+    // that can touch the other side now meets it; leaving parts the ones that touch.
     private string Contact(bool meet, string names)
     {
         string[] pair = names.Split(" with ");
         string first = pair.Length > 1 ? pair[0] : "Player", second = pair[pair.Length - 1];
-        Collider2D a = GameObject.Find(first)?.GetComponent<Collider2D>(), b = GameObject.Find(second)?.GetComponent<Collider2D>();
-        if (a == null || b == null) return "no object with a collider is called " + (a == null ? first : second);
-        if (!meet)
-        {
-            Physics2D.Part(a, b);
-            return null;
-        }
-        if (!Physics2D.Meet(a, b)) return first + " and " + second + " do not touch now (ignored or switched off) | " + Status();
-        return null;
+        List<Collider2D> a = Colliders(first), b = Colliders(second);
+        if (a.Count == 0 || b.Count == 0) return "no object with a collider is called " + (a.Count == 0 ? first : second);
+        foreach (Collider2D one in a)
+            foreach (Collider2D other in b)
+            {
+                if (!meet) Physics2D.Part(one, other);
+                else if (Physics2D.Meet(one, other)) return null;
+            }
+        return meet ? first + " and " + second + " do not touch now (ignored or switched off) | " + Status() : null;
     }
+
+    private static List<Collider2D> Colliders(string name) =>
+        GameObject.FindAll(g => g.name == name && g.GetComponent<Collider2D>() != null).Select(g => g.GetComponent<Collider2D>()).ToList();
 
     // The scene's UI buttons.
     private string Click(string action, int n)
@@ -172,7 +176,8 @@ public class Host
             line += Statemachine.selectedState + (p.Alive ? "" : " (dead)")
                 + " | score " + Mathf.Round(p.ScoreCount) + " | coins " + p.CoinsCount + " | health " + p.Health + "/" + p.TotalHealth
                 + " | bar " + p.PowerBar.fillAmount.ToString("0.00") + " | anim " + p.anim?.state + " | pos " + (Vector2)p.transform.position
-                + " | popups: " + Join(popups.Where(n => GameObject.Find(n) != null)) + " | powers: " + Join(active.Where(s => s != null));
+                + " | popups: " + Join(popups.Where(n => GameObject.Find(n) != null)) + " | powers: " + Join(active.Where(s => s != null))
+                + " | level: " + string.Join(", ", GameObject.FindAll(g => g.tag == "Platform" && g.transform.parent == null).Select(g => g.name + " at " + g.transform.position.x));
         }
         else if (Scene == Scenes.Home)
             line += "home | coin text \"" + GameObject.Find("Main Camera").GetComponent<StarUp>().CoinText.text + "\"";

@@ -155,7 +155,6 @@ public class JobTests : GameTest
         Do("meet EnemyTrigger", "seconds 1");
         Assert.Equal(x - 2f, walker.position.x, 1);
 
-        walker.name = "Walked";
         GameObject green = Find("GreenEnemy");
         Do("swipe up", "meet GreenEnemy", "frames 1");
         Assert.True(green == null);
@@ -164,10 +163,10 @@ public class JobTests : GameTest
         Assert.Contains(Social.Reports, r => r.id == "LEADERBOARD_TOTAL_ENEMIES_KILLED_ID" && r.value == 1);
         Assert.True(Active("GreenEnemyParticle(Clone)"));
 
-        Do("meet Ground", "leave Ground", "meet PurpleEnemy");
-        Assert.Equal(2f, Runner.Health);
-        Assert.StartsWith("Player and GreenEnemy do not touch", Do("meet GreenEnemy"));
-        Do("seconds 1.5", "meet GreenEnemy", "seconds 1.5", "meet Walked");
+        Assert.Contains("health 2/3", Do("meet Ground", "leave Ground", "meet PurpleEnemy"));
+        Assert.StartsWith("Player and GreenEnemy do not touch", Do("leave PurpleEnemy", "meet GreenEnemy"));
+        Assert.Contains("health 1/3", Do("seconds 2.5", "meet GreenEnemy"));
+        Do("leave GreenEnemy", "seconds 2.5", "meet PurpleEnemy");
         Assert.Equal(0f, Runner.Health);
         Assert.False(Runner.Alive);
         Assert.Equal("Die", Runner.anim.state);
@@ -215,15 +214,10 @@ public class JobTests : GameTest
     [Fact]
     public void Job10_TheGeneratorPlacesPlatformsAndTheDestroyerRemovesThem()
     {
-        Do("tap", "seconds 4");
-        GameObject placed = Find("Platform(Clone)");
-        Assert.True(placed != null);
-        Assert.Equal(60f + 55f + 12f, placed.transform.position.x);
-        GameObject first = Find("Platform1");
-        Do("meet Ground with PlatformDestroyer", "seconds 0.4");
-        Assert.True(first != null);
-        Do("seconds 0.2");
-        Assert.True(first == null);
+        Assert.Contains("level: Platform1 at 0, Platform2 at 60 |", Do("tap"));
+        Assert.Contains("level: Platform1 at 0, Platform2 at 60, Platform(Clone) at 127", Do("seconds 4"));
+        Assert.Contains("level: Platform1 at 0,", Do("meet Ground with PlatformDestroyer", "seconds 0.4"));
+        Assert.Contains("level: Platform2 at 60, Platform(Clone) at 127", Do("seconds 0.2"));
     }
 
     [Fact]
@@ -362,25 +356,28 @@ public class JobTests : GameTest
     [Fact]
     public void Job18_TheTankDemoDrivesFiresAndTrails()
     {
-        Do("tap", "load 3", "frames 9");
+        Game.Boot(Prefs, Scenes.TankDemo);
+        Do("frames 30");
         Transform tank = Find("Tank").transform;
-        Assert.Equal(0.4f, tank.position.z, 3);
-        Assert.Equal(0.08f, Find("Tank").GetComponent<TankAlwaysForward>().TrailMaterial.mainTextureOffset.x, 3);
+        Assert.Equal(1.3f, tank.position.z, 3);
+        Assert.Equal(0.26f, Find("Tank").GetComponent<TankAlwaysForward>().TrailMaterial.mainTextureOffset.x, 3);
         TrailRenderer_Base exhaust = Find("Exhaust").GetComponent<TrailRenderer_Base>();
         SmokeTrailPoint smoke = (SmokeTrailPoint)exhaust.Points[0];
-        Assert.Equal(1f + 0.5f * 10f / 60f, smoke.Position.y, 3);
+        Assert.Equal(1f + 0.5f * 31f / 60f, smoke.Position.y, 3);
         Do("key a");
         Assert.Equal(2f, tank.position.x);
         Assert.Equal(2f, smoke.Position.x);
-        Do("key space");
+        Do("key d");
+        Assert.Equal(0f, tank.position.x);
+        Assert.Contains("tank (0, 0, 1.45) | track offset 0.29 | shell at (0, 1, 1.45)", Do("key space"));
         GameObject shell = Find("Shell(Clone)");
-        shell.name = "FirstShell";
         Do("key space");
-        Assert.False(Active("Shell(Clone)"));
+        Assert.Single(GameObject.FindAll(g => g.name == "Shell(Clone)"));
         Do("seconds 0.5", "key space");
-        Assert.True(Active("Shell(Clone)"));
-        Assert.InRange(shell.transform.position.z, 10f, 12f);
+        Assert.Equal(2, GameObject.FindAll(g => g.name == "Shell(Clone)").Count);
+        Assert.InRange(shell.transform.position.z, 11f, 13f);
         Do("seconds 1.5");
         Assert.True(shell == null);
+        Assert.StartsWith("unknown command", Do("key x"));
     }
 }

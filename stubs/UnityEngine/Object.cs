@@ -61,6 +61,10 @@ namespace UnityEngine
         public static GameObject Find(string name) =>
             Engine.objects.Find(g => g.name == name && g.InScene && g.activeInHierarchy);
 
+        // Host: the scene's active objects that match, in the order they were made.
+        public static List<GameObject> FindAll(Predicate<GameObject> match) =>
+            Engine.objects.FindAll(g => g.InScene && g.activeInHierarchy && match(g));
+
         public T AddComponent<T>() where T : Component, new()
         {
             T c = new T { gameObject = this };

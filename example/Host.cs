@@ -18,7 +18,7 @@ public class Host
     private int loads;
 
     // A launch: fresh engine and script statics, prefs from the file, the SDKManeger's first frame (where it
-    // asks to be kept across loads), then the run (scene 2).
+    // asks to be kept across loads), then the first scene (the run unless another is named).
     public void Boot(string prefsPath, int firstScene = Scenes.Run)
     {
         Engine.Reset(prefsPath);
@@ -128,7 +128,7 @@ public class Host
     }
 
     private static List<Collider2D> Colliders(string name) =>
-        GameObject.FindAll(g => g.name == name && g.GetComponent<Collider2D>() != null).Select(g => g.GetComponent<Collider2D>()).ToList();
+        GameObject.FindAll(g => g.name == name).Select(g => g.GetComponent<Collider2D>()).Where(c => c != null).ToList();
 
     // The scene's UI buttons.
     private string Click(string action, int n)

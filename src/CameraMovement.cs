@@ -7,6 +7,7 @@ public class CameraMovement : MonoBehaviour {
 	public GameObject Player;
 
     float RefVar;
+    float RefVarY;
     public float PlayerPosX;
     public float PushBackDistance;
     public float PushBackDistanceTime;
@@ -55,7 +56,7 @@ public class CameraMovement : MonoBehaviour {
             while (true) {
 
                 float posX = Mathf.SmoothDamp(transform.position.x, Player.transform.position.x - (PlayerPosX), ref RefVar, SmoothTimeX);
-                float posY = Mathf.SmoothDamp(transform.position.y, Player.transform.position.y - (PlayerPosY), ref RefVar, SmoothTimeY);
+                float posY = Mathf.SmoothDamp(transform.position.y, Player.transform.position.y - (PlayerPosY), ref RefVarY, SmoothTimeY);
                 // This comparison is false only for NaN, so the position is written only from real
                 // numbers.
                 if (posX >= 0 || posX <= 0)

@@ -37,6 +37,7 @@ public class JobTests : GameTest
         Assert.Equal(1f, Mathf.Round(Runner.ScoreCount));
         Assert.Equal("Run-3", Runner.anim.state);
         Assert.InRange(Find("Main Camera").transform.position.x - Runner.transform.position.x, 3.5f, 6f);
+        Assert.Equal(2f, Find("Main Camera").transform.position.y, 2);
         Transform tile = Find("Tile1").transform;
         Assert.InRange(tile.localPosition.x, -3.2f, -2.9f);
         Do("seconds 13");

@@ -97,7 +97,7 @@ public class GameManeger : MonoBehaviour
                         CountDownPopup.transform.GetChild(1).GetComponentInChildren<Image>().sprite =
                             CameraMovement.instance.CountdownImage[2];
                     }
-                    else if (timer >= 3 && timer < 4)
+                    else if (timer >= 3)
                     {
                         CountDownPopup.transform.GetChild(1).GetComponentInChildren<RectTransform>().sizeDelta =
                             CameraMovement.instance.CountdownImage[3].rect.size;
@@ -187,14 +187,15 @@ public class GameManeger : MonoBehaviour
             }
             else
             {
-                Time.timeScale = 1;
+                unpause();
             }
         }
     }
 
     /// <summary>
-    /// Used when the countdown ends. Sets the body back to Dynamic and the state back to Playing,
-    /// and shows the pause popup's first child again for the next pause.
+    /// Used when the countdown ends, and when a pause after a revive is left. Sets the body back to
+    /// Dynamic and the state back to Playing, and shows the pause popup's first child again for the
+    /// next pause.
     /// </summary>
     public void unpause()
     {

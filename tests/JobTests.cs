@@ -241,7 +241,8 @@ public class JobTests : GameTest
         Assert.Equal(results.GetChild(0).GetComponent<Text>().text, PlayerPrefs.GetInt("HighScore").ToString());
         Assert.Equal(10, DataManeger.TotalCoins);
 
-        Do("click PlayAgain", "seconds 1", "meet DieCollider", "seconds 2.1", "click Revive");
+        Do("click PlayAgain", "seconds 1", "meet DieCollider", "seconds 2.1", "click Revive", "click Pause", "click Pause");
+        Assert.True(Find("Main Camera").GetComponent<AudioSource>().isPlaying);
         Assert.Equal(0, DataManeger.TotalCoins);
         Assert.Equal(20, Runner.ReviveAmount);
         Assert.False(Find("DieCollider").transform.parent.GetChild(1).gameObject.activeSelf);
@@ -268,7 +269,10 @@ public class JobTests : GameTest
         Assert.Equal(Statemachine.GameState.Playing, Statemachine.selectedState);
         Do("back");
         Assert.True(Active("PausePopUp"));
-        Do("click Pause", "seconds 3.1", "background");
+        Do("click Pause", "seconds 2.5");
+        Engine.Step(1.6f);
+        Assert.False(Active("CountDown"));
+        Do("background");
         Assert.True(Active("PausePopUp"));
         Do("click PlayAgain");
         Assert.False(Active("PausePopUp"));

@@ -143,28 +143,31 @@ public class PowerUps : MonoBehaviour {
             TimeOut2x = 4;
         }
         SetPos();
-        // A repeat pickup starts a second timer without stopping the first, so the earlier timer
-        // can end the power-up before the new one runs out.
+        // A repeat pickup stops the running timer and starts it again, so the power-up lasts its
+        // full time from the latest pickup.
         if (a == 1)
         {
             Shield = true;
             PowerUpIcon[0].SetActive(true);
             this.gameObject.transform.GetChild(0).gameObject.SetActive(true);
-            StartCoroutine(ShieldTimeout());
+            StopCoroutine("ShieldTimeout");
+            StartCoroutine("ShieldTimeout");
         }
         if (a == 2)
         {
             PowerUpIcon[1].SetActive(true);
             Magnet = true;
             this.gameObject.transform.GetChild(1).gameObject.SetActive(true);
-            StartCoroutine(MagnetTimeout());
+            StopCoroutine("MagnetTimeout");
+            StartCoroutine("MagnetTimeout");
         }
         if (a == 3)
         {
             PowerUpIcon[2].SetActive(true);
             power2x = true;
             this.gameObject.transform.GetChild(2).gameObject.SetActive(true);
-            StartCoroutine(Timeout2x());
+            StopCoroutine("Timeout2x");
+            StartCoroutine("Timeout2x");
         }
     }
 

@@ -116,12 +116,12 @@ public class JobTests : GameTest
         Assert.True(powers.Shield);
         Assert.True(Active("ShieldIcon"));
         Assert.True(Active("ShieldEffect"));
-        Do("seconds 3.9");
+        Do("seconds 2", "meet Shield", "seconds 3.9");
         Assert.True(powers.Shield);
         Do("seconds 0.2");
         Assert.False(powers.Shield);
         Assert.False(Active("ShieldIcon"));
-        Assert.Equal(2, DataManeger.PowerUpCollected);
+        Assert.Equal(3, DataManeger.PowerUpCollected);
     }
 
     [Fact]

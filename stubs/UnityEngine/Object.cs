@@ -142,6 +142,10 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        // By name: the script's own method, which StopCoroutine can then stop by the same name.
+        public void StartCoroutine(string methodName) =>
+            Engine.StartCoroutine(this, (IEnumerator)GetType().GetMethod(methodName).Invoke(this, null), methodName);
+        public void StopCoroutine(string methodName) => Engine.StopCoroutine(this, methodName);
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
     }
 

@@ -133,6 +133,7 @@ public class Coin : MonoBehaviour
         {
             Counted = true;
             CameraMovement.instance.Player.gameObject.GetComponent<PlayerMovement>().ScoreCount += Score;
+            CameraMovement.instance.Player.gameObject.GetComponent<PlayerMovement>().CoinsCount += Value;
             CameraMovement.instance.Player.gameObject.GetComponent<PlayerMovement>().CoinsText.text = " " + CameraMovement.instance.Player.gameObject.GetComponent<PlayerMovement>().CoinsCount;
             CameraMovement.instance.Player.gameObject.GetComponent<PlayerMovement>().PowerManeger();
             Destroy(gameObject);

@@ -138,6 +138,8 @@ public class JobTests : GameTest
         Assert.True(Runner.Flying);
         Assert.Equal(120f, Runner.PowerThreshold);
         Assert.Equal(new Vector2(2, 45), (Vector2)Runner.transform.position);
+        Do("meet Magnet", "meet Coin with PowerUps", "frames 1");
+        Assert.Equal(100, Runner.CoinsCount);
         Do("tap");
         Assert.Equal(13f, Runner.Rb.velocity.y);
         Vector3 back = Runner.BonusLevelEndPos;

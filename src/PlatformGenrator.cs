@@ -9,7 +9,7 @@ public class PlatformGenrator : MonoBehaviour {
     float PlatformWidth;
     float startx;
     float endx;
-    public float DistanceBetween;
+    public float DistanceBetween = 12;
 
     // Use this for initialization
     void Start()
@@ -28,7 +28,6 @@ public class PlatformGenrator : MonoBehaviour {
                 startx = Platforms[CurrentPlatform].transform.GetChild(0).GetChild(0).transform.localPosition.x;
 
                 endx = LastPlateForm.transform.GetChild(0).GetChild(1).transform.position.x;
-                DistanceBetween = 12;
                 GameObject Plat = Instantiate(Platforms[CurrentPlatform], new Vector2(endx+DistanceBetween-startx, Platforms[CurrentPlatform].transform.position.y), Platforms[CurrentPlatform].transform.rotation) as GameObject;
 
                 CurrentPlatform++;

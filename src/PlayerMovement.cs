@@ -257,6 +257,7 @@ public class PlayerMovement : MonoBehaviour {
                             case TouchPhase.Moved:
 
                                 break;
+                            case TouchPhase.Ended:
                             case TouchPhase.Canceled:
                                 Touchended = true;
                                 break;
@@ -318,6 +319,7 @@ public class PlayerMovement : MonoBehaviour {
                             break;
                         case TouchPhase.Moved:
                             break;
+                        case TouchPhase.Ended:
                         case TouchPhase.Canceled:
                             Touchended = true;
                             break;
@@ -799,7 +801,7 @@ public class PlayerMovement : MonoBehaviour {
                 Slidding = true;
                 Jumped = false;
                 if (DepleteCoinBar == false) {
-                    int a = UnityEngine.Random.Range(2, 3);
+                    int a = UnityEngine.Random.Range(2, 4);
 
                     if (a == 2) {
                         anim.Play(Animator.StringToHash("Slide_2(Side-pass)"));
@@ -890,7 +892,7 @@ public class PlayerMovement : MonoBehaviour {
                     EnemiesKilled++;
                     Debug.Log("new");
                     GameObject.Find("SDKManeger").GetComponent<SoundManeger>().SFX(5);
-                    if (!SlideDetector.activeInHierarchy && transform.GetChild(0).GetComponent<PowerUps>().Shield == false) {
+                    if (!SlideDetector.activeInHierarchy) {
                         Rb.velocity = new Vector2(0f, JumpForce);
                         if (!DepleteCoinBar) {
                             anim.Play(Animator.StringToHash("Jump_2"));

@@ -22,7 +22,7 @@ public class TankTranslator : MonoBehaviour
 
 		if (moveValue != Vector3.zero)
 		{
-			transform.Translate(moveValue);
+			transform.Translate(moveValue, Space.World);
 
 			if (TrailTranslationEnabled)
 			{

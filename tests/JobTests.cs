@@ -68,7 +68,7 @@ public class JobTests : GameTest
     {
         Do("tap", "swipe down");
         Assert.True(Runner.Slidding);
-        Assert.Equal("Slide_2(Side-pass)", Runner.anim.state);
+        Assert.Contains(Runner.anim.state, new[] { "Slide_2(Side-pass)", "Slide_3(flat)" });
         Assert.False(Active("NormalCollider"));
         Assert.True(Active("SlideCollider"));
         Do("seconds 1");

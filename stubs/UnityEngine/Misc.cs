@@ -19,6 +19,8 @@ namespace UnityEngine
 
     public enum KeyCode { A, D, Space, Escape }
 
+    public enum Space { World, Self }
+
     public struct Touch
     {
         public TouchPhase phase;

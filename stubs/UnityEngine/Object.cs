@@ -185,5 +185,6 @@ namespace UnityEngine
         public Vector3 forward => rotation * Vector3.forward;
         public void Translate(Vector3 translation) => position += rotation * translation;
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+        public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : rotation * translation;
     }
 }

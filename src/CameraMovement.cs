@@ -129,7 +129,7 @@ public class CameraMovement : MonoBehaviour {
 
     public void DestroyCoin(Transform Trm)
     {
-        GameObject Clone = Instantiate(CoinParticle, Trm.position, Quaternion.identity) as GameObject;
+        GameObject Clone = Instantiate(CoinParticle, Trm.position, Quaternion.identity);
         // The coin particle is removed after one second.
         Destroy( Clone, 1f);
     }

@@ -28,7 +28,7 @@ public class PlatformGenrator : MonoBehaviour {
                 startx = Platforms[CurrentPlatform].transform.GetChild(0).GetChild(0).transform.localPosition.x;
 
                 endx = LastPlateForm.transform.GetChild(0).GetChild(1).transform.position.x;
-                GameObject Plat = Instantiate(Platforms[CurrentPlatform], new Vector2(endx+DistanceBetween-startx, Platforms[CurrentPlatform].transform.position.y), Platforms[CurrentPlatform].transform.rotation) as GameObject;
+                GameObject Plat = Instantiate(Platforms[CurrentPlatform], new Vector2(endx+DistanceBetween-startx, Platforms[CurrentPlatform].transform.position.y), Platforms[CurrentPlatform].transform.rotation);
 
                 CurrentPlatform++;
                 LastPlateForm = Plat;

@@ -57,7 +57,7 @@ public class Coin : MonoBehaviour
         }
 	}
 	void OnTriggerEnter2D( Collider2D col ) {
-		if( col.gameObject.layer == 8 && col.gameObject.layer == 8 && Jumping ) {
+		if( col.gameObject.layer == 8 && Jumping ) {
 			gameObject.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 			gameObject.GetComponent<Rigidbody2D>().velocity += ( JumpPower * Vector2.up );
 		}

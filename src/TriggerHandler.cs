@@ -116,7 +116,6 @@ public class TriggerHandler : MonoBehaviour {
                     {
                         Debug.Log("Log");
                         col.GetComponent<PlayerMovement>().Stopped = true;
-                        col.GetComponent<PlayerMovement>().Stopped = true;
                         CameraMovement.instance.CamFreeze = true;
                         col.GetComponent<Animator>().Play(Animator.StringToHash("Wall_Dash"));
                         this.transform.parent.GetChild(0).GetComponent<Animator>().Play(Animator.StringToHash("Hit"));                    

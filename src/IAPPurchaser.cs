@@ -262,22 +262,22 @@ public class IAPPurchaser : MonoBehaviour, IStoreListener
             if (args.purchasedProduct.definition.id == ProductIDConsumable[0])
             {
 
-                string t = m_StoreController.products.WithID(ProductIDConsumable[0]).metadata.localizedTitle;
-                string New = string.Empty;
-                var number3 = 0;
+                string title = m_StoreController.products.WithID(ProductIDConsumable[0]).metadata.localizedTitle;
+                string digits = string.Empty;
+                var titleCoins = 0;
 
-                for (int i = 0; i < t.Length; i++)
+                for (int i = 0; i < title.Length; i++)
                 {
-                    if (char.IsDigit(t[i]))
-                        New += t[i];
+                    if (char.IsDigit(title[i]))
+                        digits += title[i];
                 }
-                if (New.Length > 0)
+                if (digits.Length > 0)
                 {
-                    number3 = int.Parse(New);
+                    titleCoins = int.Parse(digits);
                 }
 
                 DataManeger.UpdateLeaderBoard(3, 5000);
-                Debug.Log(number3);
+                Debug.Log(titleCoins);
 
                 if (GameObject.Find("Main Camera").GetComponent<StarUp>() != null)
                     GameObject.Find("Main Camera").GetComponent<StarUp>().CoinText.text = "" + DataManeger.TotalCoins;
@@ -292,22 +292,22 @@ public class IAPPurchaser : MonoBehaviour, IStoreListener
             }
             else if (args.purchasedProduct.definition.id == ProductIDConsumable[1])
             {
-                string t = m_StoreController.products.WithID(ProductIDConsumable[1]).metadata.localizedTitle;
-                string New = string.Empty;
-                var number3 = 0;
+                string title = m_StoreController.products.WithID(ProductIDConsumable[1]).metadata.localizedTitle;
+                string digits = string.Empty;
+                var titleCoins = 0;
 
-                for (int i = 0; i < t.Length; i++)
+                for (int i = 0; i < title.Length; i++)
                 {
-                    if (char.IsDigit(t[i]))
-                        New += t[i];
+                    if (char.IsDigit(title[i]))
+                        digits += title[i];
                 }
-                if (New.Length > 0)
+                if (digits.Length > 0)
                 {
-                    number3 = int.Parse(New);
+                    titleCoins = int.Parse(digits);
                 }
 
                 DataManeger.UpdateLeaderBoard(3, 15000);
-                Debug.Log(number3);
+                Debug.Log(titleCoins);
 
 
                 if (GameObject.Find("Main Camera").GetComponent<StarUp>() != null)
@@ -322,20 +322,20 @@ public class IAPPurchaser : MonoBehaviour, IStoreListener
             }
             else if (args.purchasedProduct.definition.id == ProductIDConsumable[2])
             {
-                string t = m_StoreController.products.WithID(ProductIDConsumable[2]).metadata.localizedTitle;
-                string New = string.Empty;
-                var number3 = 0;
+                string title = m_StoreController.products.WithID(ProductIDConsumable[2]).metadata.localizedTitle;
+                string digits = string.Empty;
+                var titleCoins = 0;
 
-                for (int i = 0; i < t.Length; i++)
+                for (int i = 0; i < title.Length; i++)
                 {
-                    if (char.IsDigit(t[i]))
-                        New += t[i];
+                    if (char.IsDigit(title[i]))
+                        digits += title[i];
                 }
-                if (New.Length > 0)
+                if (digits.Length > 0)
                 {
-                    number3 = int.Parse(New);
+                    titleCoins = int.Parse(digits);
                 }
-                Debug.Log(number3);
+                Debug.Log(titleCoins);
                 DataManeger.UpdateLeaderBoard(3, 25000);
 
                 if (GameObject.Find("Main Camera").GetComponent<StarUp>() != null)

@@ -281,8 +281,7 @@ public static class Scenes
     private static void BuildTank()
     {
         Make("Main Camera", 0, 5);
-        GameObject shell = Make("Shell");
-        shell.IsPrefab = true;
+        GameObject shell = Prefab("Shell");
         TankProjectile projectile = shell.AddComponent<TankProjectile>();
         projectile.Speed = 20;
         projectile.Lifetime = 2;
